@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class CameraController : MonoBehaviour {
+    private Vector3 _offsect;
+    public Transform Player;
+    private Quaternion _rot;
+
+    private void Start()
+    {
+        _offsect = Player.position - transform.position;
+        transform.LookAt(Player.transform);
+        _rot = transform.rotation;
+    }
+
+    private void Update()
+    {
+        Vector3 moveV = this.Player.position - _offsect;
+        transform.position = Vector3.Slerp(transform.position, moveV, UnityEngine.Time.deltaTime * 5);
+        transform.rotation = _rot;
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Destroy : MonoBehaviour
+{
+    private void Start()
+    {
+        Destroy(gameObject,1);
+    }
+}
