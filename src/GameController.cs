@@ -50,6 +50,11 @@ public class GameController : MonoBehaviour
         }
     }
 
+    void SetGunActive()
+    {
+        ShowGun(Player.instance.id);
+    }
+
     public void SetHandGunPos()
     {
         int i = 0;
