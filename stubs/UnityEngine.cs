@@ -115,6 +115,8 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() where T : Component => (T)components.FirstOrDefault(c => c is T);
+        public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
+        public T[] GetComponents<T>() where T : Component => components.OfType<T>().ToArray();
 
         // Calls the method, public or not, on each MonoBehaviour that has it; a string argument is converted to the parameter's type.
         public void SendMessage(string methodName, object value = null)
