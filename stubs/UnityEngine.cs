@@ -425,10 +425,15 @@ namespace UnityEngine
         {
             Time.deltaTime = seconds * Time.timeScale;
             Time.time += Time.deltaTime;
-            foreach (MonoBehaviour b in Live())
-                if (!b.awoken) { b.awoken = true; b.Call("Awake"); }
-            foreach (MonoBehaviour b in Live())
-                if (!b.started && b.awoken && b.enabled && !b.destroyed) { b.started = true; b.Call("Start"); }
+            // what Awake or Start creates is awoken and started in the same frame
+            for (bool fresh = true; fresh;)
+            {
+                fresh = false;
+                foreach (MonoBehaviour b in Live())
+                    if (!b.awoken) { b.awoken = true; b.Call("Awake"); }
+                foreach (MonoBehaviour b in Live())
+                    if (!b.started && b.enabled && !b.destroyed) { fresh = b.started = true; b.Call("Start"); }
+            }
             foreach (MonoBehaviour b in Live())
                 if (b.started && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) b.Call("Update");
 
