@@ -47,7 +47,7 @@ public static class Scene
         GameObject effect = Make(prefabs, "Effect", typeof(Destroy));
         GameObject boom = Make(prefabs, "Boom", typeof(GrenadeBulletBoom), typeof(Collider));
         gameController.Id = weaponIds;
-        gameController.Guns = weaponIds.Select(id => Make(game.transform, "Gun" + id)).ToArray();
+        gameController.Guns = weaponIds.Select(id => Make(game.transform, "Gun" + id, typeof(Collider))).ToArray();
         foreach (GameObject gun in gameController.Guns) gun.tag = "Gun";
         gameController.Bullets = weaponIds.Select(id =>
         {
