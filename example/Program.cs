@@ -89,7 +89,7 @@ public static class Program
 
     private static void Show(GameObject go)
     {
-        Console.WriteLine(FormattableString.Invariant($"{go.name}: active {go.activeSelf}, in hierarchy {go.activeInHierarchy}, position {go.transform.position}, scale {go.transform.localScale}"));
+        Console.WriteLine(FormattableString.Invariant($"{go.name}: active {go.activeSelf}, in hierarchy {go.activeInHierarchy}, position {go.transform.position}, rotation {go.transform.eulerAngles}, scale {go.transform.localScale}"));
         foreach (Component c in go.GetComponents<Component>().Where(c => !(c is Transform)))
         {
             var values = c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance).Select(f => (f.Name, f.FieldType, Value: f.GetValue(c)))
@@ -97,7 +97,8 @@ public static class Program
                     .Where(p => p.DeclaringType != typeof(Component) && p.DeclaringType != typeof(UnityEngine.Object))
                     .Select(p => (p.Name, p.PropertyType, Value: p.GetValue(c))))
                 .Where(v => IsPlain(v.Item2) || v.Item2 == typeof(Color) || v.Item2 == typeof(Vector3))
-                .Select(v => v.Name + " = " + Convert.ToString(v.Value, CultureInfo.InvariantCulture));
+                .Select(v => v.Name + " = " + Convert.ToString(v.Value, CultureInfo.InvariantCulture))
+                .Concat(c is Renderer r ? new[] { "material.color = " + r.material.color } : Array.Empty<string>());
             Console.WriteLine("  " + c.GetType().Name + ": " + string.Join(", ", values));
         }
     }
