@@ -325,18 +325,53 @@ namespace UnityEngine
     }
 
     // Kept in memory; a value read with the wrong type gives the default, as in Unity.
+    // Kept in PlayerPrefs.txt in the program's folder, one "key<TAB>type<TAB>value" line a key,
+    // read on first use and written again on each change, so saved values outlive the program.
     public static class PlayerPrefs
     {
-        private static readonly Dictionary<string, object> _values = new Dictionary<string, object>();
-        public static bool HasKey(string key) => _values.ContainsKey(key);
-        public static int GetInt(string key, int defaultValue = 0) => _values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0) => _values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-        public static string GetString(string key, string defaultValue = "") => _values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
-        public static void SetInt(string key, int value) => _values[key] = value;
-        public static void SetFloat(string key, float value) => _values[key] = value;
-        public static void SetString(string key, string value) => _values[key] = value;
-        public static void DeleteKey(string key) => _values.Remove(key);
-        public static void DeleteAll() => _values.Clear();
+        private static readonly string _path = System.IO.Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt");
+        private static Dictionary<string, object> _store;
+
+        private static Dictionary<string, object> Values
+        {
+            get
+            {
+                if (_store != null) return _store;
+                _store = new Dictionary<string, object>();
+                if (!System.IO.File.Exists(_path)) return _store;
+                foreach (string line in System.IO.File.ReadAllLines(_path))
+                {
+                    string[] parts = line.Split('\t', 3);
+                    if (parts.Length < 3) continue;
+                    var culture = System.Globalization.CultureInfo.InvariantCulture;
+                    if (parts[1] == "int") _store[parts[0]] = int.Parse(parts[2], culture);
+                    else if (parts[1] == "float") _store[parts[0]] = float.Parse(parts[2], culture);
+                    else _store[parts[0]] = parts[2];
+                }
+                return _store;
+            }
+        }
+
+        private static void Save()
+        {
+            var lines = new List<string>();
+            foreach (var pair in Values)
+            {
+                string type = pair.Value is int ? "int" : pair.Value is float ? "float" : "string";
+                lines.Add(pair.Key + "\t" + type + "\t" + FormattableString.Invariant($"{pair.Value}"));
+            }
+            System.IO.File.WriteAllLines(_path, lines);
+        }
+
+        public static bool HasKey(string key) => Values.ContainsKey(key);
+        public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
+        public static float GetFloat(string key, float defaultValue = 0) => Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
+        public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
+        public static void SetInt(string key, int value) { Values[key] = value; Save(); }
+        public static void SetFloat(string key, float value) { Values[key] = value; Save(); }
+        public static void SetString(string key, string value) { Values[key] = value; Save(); }
+        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
+        public static void DeleteAll() { Values.Clear(); Save(); }
     }
 
     public class AudioClip : Object { }
