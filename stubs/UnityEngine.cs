@@ -324,9 +324,9 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1;
     }
 
-    // Kept in memory; a value read with the wrong type gives the default, as in Unity.
     // Kept in PlayerPrefs.txt in the program's folder, one "key<TAB>type<TAB>value" line a key,
     // read on first use and written again on each change, so saved values outlive the program.
+    // A value read with the wrong type gives the default, as in Unity.
     public static class PlayerPrefs
     {
         private static readonly string _path = System.IO.Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt");
@@ -339,11 +339,11 @@ namespace UnityEngine
                 if (_store != null) return _store;
                 _store = new Dictionary<string, object>();
                 if (!System.IO.File.Exists(_path)) return _store;
+                var culture = System.Globalization.CultureInfo.InvariantCulture;
                 foreach (string line in System.IO.File.ReadAllLines(_path))
                 {
                     string[] parts = line.Split('\t', 3);
                     if (parts.Length < 3) continue;
-                    var culture = System.Globalization.CultureInfo.InvariantCulture;
                     if (parts[1] == "int") _store[parts[0]] = int.Parse(parts[2], culture);
                     else if (parts[1] == "float") _store[parts[0]] = float.Parse(parts[2], culture);
                     else _store[parts[0]] = parts[2];
