@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -86,39 +87,39 @@ public class WeaponController : MonoBehaviour
 			//非拳头
 			if (num != 8001 && num > 1000)
 			{
-				weapons.Damage = float.Parse (s[3]);
+				weapons.Damage = float.Parse (s[3], CultureInfo.InvariantCulture);
 				weapons.Clip = int.Parse (s[4]);
 				weapons.Clips = int.Parse (s[5]);
-				weapons.Rate1 = float.Parse (s[6]);
-				weapons.Rate2 = float.Parse (s[7]);
+				weapons.Rate1 = float.Parse (s[6], CultureInfo.InvariantCulture);
+				weapons.Rate2 = float.Parse (s[7], CultureInfo.InvariantCulture);
 				//child的物体
-				weapons.Bpos1 = float.Parse (s[8]);
-				weapons.Bpos2 = float.Parse (s[9]);
-				weapons.Bpos3 = float.Parse (s[10]);
+				weapons.Bpos1 = float.Parse (s[8], CultureInfo.InvariantCulture);
+				weapons.Bpos2 = float.Parse (s[9], CultureInfo.InvariantCulture);
+				weapons.Bpos3 = float.Parse (s[10], CultureInfo.InvariantCulture);
 
 			}
 			if (num == 3001 || num == 3003)
 			{
 				//child的物体
-				weapons.Bpos4 = float.Parse (s[11]);
-				weapons.Bpos5 = float.Parse (s[12]);
-				weapons.Bpos6 = float.Parse (s[13]);
+				weapons.Bpos4 = float.Parse (s[11], CultureInfo.InvariantCulture);
+				weapons.Bpos5 = float.Parse (s[12], CultureInfo.InvariantCulture);
+				weapons.Bpos6 = float.Parse (s[13], CultureInfo.InvariantCulture);
 
-				weapons.Spos1 = float.Parse (s[14]);
-				weapons.Spos2 = float.Parse (s[15]);
-				weapons.Spos3 = float.Parse (s[16]);
-				weapons.Spos4 = float.Parse (s[17]);
-				weapons.Spos5 = float.Parse (s[18]);
-				weapons.Spos6 = float.Parse (s[19]);
+				weapons.Spos1 = float.Parse (s[14], CultureInfo.InvariantCulture);
+				weapons.Spos2 = float.Parse (s[15], CultureInfo.InvariantCulture);
+				weapons.Spos3 = float.Parse (s[16], CultureInfo.InvariantCulture);
+				weapons.Spos4 = float.Parse (s[17], CultureInfo.InvariantCulture);
+				weapons.Spos5 = float.Parse (s[18], CultureInfo.InvariantCulture);
+				weapons.Spos6 = float.Parse (s[19], CultureInfo.InvariantCulture);
 				//索引值
 				weapons.Index = int.Parse (s[20]);
 				//索引值的物体(位置，角度)
-				weapons.Gpos1 = float.Parse (s[21]);
-				weapons.Gpos2 = float.Parse (s[22]);
-				weapons.Gpos3 = float.Parse (s[23]);
-				weapons.Grot1 = float.Parse (s[24]);
-				weapons.Grot2 = float.Parse (s[25]);
-				weapons.Grot3 = float.Parse (s[26]);
+				weapons.Gpos1 = float.Parse (s[21], CultureInfo.InvariantCulture);
+				weapons.Gpos2 = float.Parse (s[22], CultureInfo.InvariantCulture);
+				weapons.Gpos3 = float.Parse (s[23], CultureInfo.InvariantCulture);
+				weapons.Grot1 = float.Parse (s[24], CultureInfo.InvariantCulture);
+				weapons.Grot2 = float.Parse (s[25], CultureInfo.InvariantCulture);
+				weapons.Grot3 = float.Parse (s[26], CultureInfo.InvariantCulture);
                 weapons.Price = int.Parse(s[27]);
                 weapons.Ename = s[28];
 
@@ -126,38 +127,38 @@ public class WeaponController : MonoBehaviour
 			else if (num == 6001)
 			{
 				//child的物体
-				weapons.Bpos4 = float.Parse (s[11]);
-				weapons.Bpos5 = float.Parse (s[12]);
-				weapons.Bpos6 = float.Parse (s[13]);
-				weapons.Bpos7 = float.Parse (s[14]);
-				weapons.Bpos8 = float.Parse (s[15]);
-				weapons.Bpos9 = float.Parse (s[16]);
-				weapons.Bpos10 = float.Parse (s[17]);
-				weapons.Bpos11 = float.Parse (s[18]);
-				weapons.Bpos12 = float.Parse (s[19]);
+				weapons.Bpos4 = float.Parse (s[11], CultureInfo.InvariantCulture);
+				weapons.Bpos5 = float.Parse (s[12], CultureInfo.InvariantCulture);
+				weapons.Bpos6 = float.Parse (s[13], CultureInfo.InvariantCulture);
+				weapons.Bpos7 = float.Parse (s[14], CultureInfo.InvariantCulture);
+				weapons.Bpos8 = float.Parse (s[15], CultureInfo.InvariantCulture);
+				weapons.Bpos9 = float.Parse (s[16], CultureInfo.InvariantCulture);
+				weapons.Bpos10 = float.Parse (s[17], CultureInfo.InvariantCulture);
+				weapons.Bpos11 = float.Parse (s[18], CultureInfo.InvariantCulture);
+				weapons.Bpos12 = float.Parse (s[19], CultureInfo.InvariantCulture);
 
 				//索引值的物体的子类
-				weapons.Spos1 = float.Parse (s[20]);
-				weapons.Spos2 = float.Parse (s[21]);
-				weapons.Spos3 = float.Parse (s[22]);
-				weapons.Spos4 = float.Parse (s[23]);
-				weapons.Spos5 = float.Parse (s[24]);
-				weapons.Spos6 = float.Parse (s[25]);
-				weapons.Spos7 = float.Parse (s[26]);
-				weapons.Spos8 = float.Parse (s[27]);
-				weapons.Spos9 = float.Parse (s[28]);
-				weapons.Spos10 = float.Parse (s[29]);
-				weapons.Spos11 = float.Parse (s[30]);
-				weapons.Spos12 = float.Parse (s[31]);
+				weapons.Spos1 = float.Parse (s[20], CultureInfo.InvariantCulture);
+				weapons.Spos2 = float.Parse (s[21], CultureInfo.InvariantCulture);
+				weapons.Spos3 = float.Parse (s[22], CultureInfo.InvariantCulture);
+				weapons.Spos4 = float.Parse (s[23], CultureInfo.InvariantCulture);
+				weapons.Spos5 = float.Parse (s[24], CultureInfo.InvariantCulture);
+				weapons.Spos6 = float.Parse (s[25], CultureInfo.InvariantCulture);
+				weapons.Spos7 = float.Parse (s[26], CultureInfo.InvariantCulture);
+				weapons.Spos8 = float.Parse (s[27], CultureInfo.InvariantCulture);
+				weapons.Spos9 = float.Parse (s[28], CultureInfo.InvariantCulture);
+				weapons.Spos10 = float.Parse (s[29], CultureInfo.InvariantCulture);
+				weapons.Spos11 = float.Parse (s[30], CultureInfo.InvariantCulture);
+				weapons.Spos12 = float.Parse (s[31], CultureInfo.InvariantCulture);
 				//索引值
 				weapons.Index = int.Parse (s[32]);
 				//索引值的物体(位置，角度)
-				weapons.Gpos1 = float.Parse (s[33]);
-				weapons.Gpos2 = float.Parse (s[34]);
-				weapons.Gpos3 = float.Parse (s[35]);
-				weapons.Grot1 = float.Parse (s[36]);
-				weapons.Grot2 = float.Parse (s[37]);
-				weapons.Grot3 = float.Parse (s[38]);
+				weapons.Gpos1 = float.Parse (s[33], CultureInfo.InvariantCulture);
+				weapons.Gpos2 = float.Parse (s[34], CultureInfo.InvariantCulture);
+				weapons.Gpos3 = float.Parse (s[35], CultureInfo.InvariantCulture);
+				weapons.Grot1 = float.Parse (s[36], CultureInfo.InvariantCulture);
+				weapons.Grot2 = float.Parse (s[37], CultureInfo.InvariantCulture);
+				weapons.Grot3 = float.Parse (s[38], CultureInfo.InvariantCulture);
                 weapons.Price = int.Parse(s[39]);
                 weapons.Ename = s[40];
 			}
@@ -167,29 +168,29 @@ public class WeaponController : MonoBehaviour
 				//索引值
 				weapons.Index = int.Parse (s[3]);
 				//索引值的物体(位置，角度)
-				weapons.Gpos1 = float.Parse (s[4]);
-				weapons.Gpos2 = float.Parse (s[5]);
-				weapons.Gpos3 = float.Parse (s[6]);
-				weapons.Grot1 = float.Parse (s[7]);
-				weapons.Grot2 = float.Parse (s[8]);
-				weapons.Grot3 = float.Parse (s[9]);
+				weapons.Gpos1 = float.Parse (s[4], CultureInfo.InvariantCulture);
+				weapons.Gpos2 = float.Parse (s[5], CultureInfo.InvariantCulture);
+				weapons.Gpos3 = float.Parse (s[6], CultureInfo.InvariantCulture);
+				weapons.Grot1 = float.Parse (s[7], CultureInfo.InvariantCulture);
+				weapons.Grot2 = float.Parse (s[8], CultureInfo.InvariantCulture);
+				weapons.Grot3 = float.Parse (s[9], CultureInfo.InvariantCulture);
                 weapons.Ename = s[10];
 
             }
             else if(num > 1000)
             {
-                weapons.Spos1 = float.Parse (s[11]);
-                weapons.Spos2 = float.Parse (s[12]);
-                weapons.Spos3 = float.Parse (s[13]);
+                weapons.Spos1 = float.Parse (s[11], CultureInfo.InvariantCulture);
+                weapons.Spos2 = float.Parse (s[12], CultureInfo.InvariantCulture);
+                weapons.Spos3 = float.Parse (s[13], CultureInfo.InvariantCulture);
                 //索引值
                 weapons.Index = int.Parse (s[14]);
                 //索引值的物体(位置，角度)
-                weapons.Gpos1 = float.Parse (s[15]);
-                weapons.Gpos2 = float.Parse (s[16]);
-                weapons.Gpos3 = float.Parse (s[17]);
-                weapons.Grot1 = float.Parse (s[18]);
-                weapons.Grot2 = float.Parse (s[19]);
-                weapons.Grot3 = float.Parse (s[20]);
+                weapons.Gpos1 = float.Parse (s[15], CultureInfo.InvariantCulture);
+                weapons.Gpos2 = float.Parse (s[16], CultureInfo.InvariantCulture);
+                weapons.Gpos3 = float.Parse (s[17], CultureInfo.InvariantCulture);
+                weapons.Grot1 = float.Parse (s[18], CultureInfo.InvariantCulture);
+                weapons.Grot2 = float.Parse (s[19], CultureInfo.InvariantCulture);
+                weapons.Grot3 = float.Parse (s[20], CultureInfo.InvariantCulture);
                 weapons.Price = int.Parse(s[21]);
                 weapons.Ename = s[22];
             }

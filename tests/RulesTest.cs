@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -12,12 +13,14 @@ public class RulesTest
     [Fact]
     public void WeaponDataIsReadForEachLineForm()
     {
-        NewScene();
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("fr-FR"); // a comma is its decimal separator
+        try { NewScene(); } finally { CultureInfo.CurrentCulture = culture; }
         WeaponController weapons = WeaponController.Instance;
         WeaponController.Weapons clip = weapons.GetObjectInfoById(101);
         Assert.Equal(("手枪弹夹", 20, "Pistol Clip"), (clip.Name, clip.Price, clip.Ename));
         WeaponController.Weapons pistol = weapons.GetObjectInfoById(1001);
-        Assert.Equal((1, 20f, 12, 5, 0, 300, "Glock"), (pistol.WeaponType, pistol.Damage, pistol.Clip, pistol.Clips, pistol.Index, pistol.Price, pistol.Ename));
+        Assert.Equal((1, 20f, 12, 5, 0.3f, 0, 300, "Glock"), (pistol.WeaponType, pistol.Damage, pistol.Clip, pistol.Clips, pistol.Rate1, pistol.Index, pistol.Price, pistol.Ename));
         WeaponController.Weapons shotgun = weapons.GetObjectInfoById(3001);
         Assert.Equal((7, 700, "Double Barrel"), (shotgun.Index, shotgun.Price, shotgun.Ename));
         WeaponController.Weapons gatling = weapons.GetObjectInfoById(6001);
