@@ -60,6 +60,9 @@ public class MyBag : MonoBehaviour
     public bool SetItem(int really, int id, int num)
     {
         WeaponController.Weapons weapon = WeaponController.Instance.GetObjectInfoById(id);
+        UIGrid same = ItemGridsList.Find(g => g.GetComponent<MyGrid>().Id == id);
+        if (same != null)
+            return same.GetComponent<MyGrid>().SetItem(really, 1, weapon.Id, weapon.Name, num);
         for (int i = 0; i < ItemGridsList.Count; i++)
         {
             if (ItemGridsList[i].GetComponent<MyGrid>().SetItem(really, 1, weapon.Id, weapon.Name, num))
@@ -118,8 +121,9 @@ public class MyBag : MonoBehaviour
         if (Warehouse.Instance.IsOpen)
         {
             Warehouse warehouse = Warehouse.Instance;
-            if (SetItem(1, warehouse.UseId, 1))
-                warehouse.ItemGridsList[warehouse.UseIndex].GetComponent<MyGrid>().DiscardItem(1, 2, warehouse.UseId);
+            MyGrid cell = warehouse.ItemGridsList[warehouse.UseIndex].GetComponent<MyGrid>();
+            if (SetItem(1, warehouse.UseId, cell.Num))
+                cell.DiscardItem(1, 2, warehouse.UseId);
         }
         else if (UseId > 1000)
         {
@@ -132,8 +136,15 @@ public class MyBag : MonoBehaviour
                     break;
                 }
             }
+            MyGrid grid = ItemGridsList[UseIndex].GetComponent<MyGrid>();
             if (useItem.SetItem(UseId))
-                ItemGridsList[UseIndex].GetComponent<MyGrid>().DiscardItem(0, 1, UseId);
+            {
+                //叠放的格子只取出一件
+                if (--grid.Num > 0)
+                    grid.UpdateName();
+                else
+                    grid.DiscardItem(0, 1, UseId);
+            }
         }
         InfoItem.SetActive(false);
     }
@@ -150,7 +161,7 @@ public class MyBag : MonoBehaviour
         }
         else if (Warehouse.Instance.IsWarehouse)
         {
-            if (Warehouse.Instance.SetItem(1, UseId, 1))
+            if (Warehouse.Instance.SetItem(1, UseId, grid.Num))
                 grid.DiscardItem(1, 1, UseId);
         }
         else

@@ -16,16 +16,17 @@ public class MyGrid : MonoBehaviour
 
     public bool SetItem(int really, int type, int id, string name, int num)
     {
-        if (Id != 0)
+        //同一物品叠放在一个格子里
+        if (Id != 0 && Id != id)
             return false;
         Id = id;
         Type = type;
-        Num = num;
+        Num += num;
         Icon.spriteName = name;
         UpdateName();
         //保存为已拥有
         if (really == 1)
-            PlayerPrefs.SetInt((type == 1 ? "Item" : "WarehouseItem") + id, num);
+            PlayerPrefs.SetInt((type == 1 ? "Item" : "WarehouseItem") + id, Num);
         return true;
     }
 

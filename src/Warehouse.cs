@@ -68,6 +68,9 @@ public class Warehouse : MonoBehaviour
     public bool SetItem (int really, int id, int num)
     {
         WeaponController.Weapons weapon = WeaponController.Instance.GetObjectInfoById (id);
+        UIGrid same = ItemGridsList.Find (g => g.GetComponent<MyGrid> ().Id == id);
+        if (same != null)
+            return same.GetComponent<MyGrid> ().SetItem (really, 2, weapon.Id, weapon.Name, num);
         for (int i = 0; i < ItemGridsList.Count; i++)
         {
             if (ItemGridsList[i].GetComponent<MyGrid> ().SetItem (really, 2, weapon.Id, weapon.Name, num))

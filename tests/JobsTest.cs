@@ -217,6 +217,7 @@ public class JobsTest
         Assert.Equal(new Vector3(1, 1, 1), Find("Bag").transform.localScale);
         Assert.Equal("丢弃", Warehouse.Instance.DiscardButton.text);
         MyBag.instance.SetItem(1, 1001, 1);
+        MyBag.instance.SetItem(1, 2001, 1);
         PlayerInformation.instance.SetBullet(1001, 3);
         Send("Bag/0", "OnClick");
         Assert.Equal(1001, MyBag.instance.UseId);
@@ -226,6 +227,12 @@ public class JobsTest
         Assert.False(PlayerPrefs.HasKey("Item1001"));
         Assert.False(PlayerPrefs.HasKey("Bullet1001"));
         Assert.False(Find("SetUp/ItemInfo").activeSelf);
+        // The same weapon again goes to its own cell, not the empty one before it; Use takes one of the two.
+        MyBag.instance.SetItem(1, 2001, 1);
+        Assert.Equal((0, "MP5 x2", 2), (Cell(0).Id, Cell(1).Label.text, PlayerPrefs.GetInt("Item2001")));
+        Send("Bag/1", "OnClick");
+        Send("Bag", "Use");
+        Assert.Equal(("MP5 x1", 2001), (Cell(1).Label.text, MyBag.instance.UseItems[0].GetComponent<UseItem>().id));
         Send("Bag", "CloseBag");
         Assert.False(MyBag.instance.IsOpen);
         Assert.Equal(Vector3.zero, Find("Bag").transform.localScale);
@@ -239,19 +246,20 @@ public class JobsTest
         Assert.Equal("要存点什么吗?", Home.Instance.PlayerSpeakText.text);
         Assert.True(Home.Instance.PlayerSpeakButton.activeSelf);
         MyBag.instance.SetItem(1, 1001, 1);
+        MyBag.instance.SetItem(1, 1001, 1);
         Send("Bag", "OpenBag");
         Assert.Equal("放仓库", Warehouse.Instance.DiscardButton.text);
         Send("Bag/0", "OnClick");
         Send("Bag", "Discard");
         Assert.Equal(0, Cell(0).Id);
-        Assert.Equal(1, PlayerPrefs.GetInt("WarehouseItem1001"));
+        Assert.Equal(2, PlayerPrefs.GetInt("WarehouseItem1001"));
 
         Send("Home", "PlayerSpeak");
         Assert.True(Warehouse.Instance.IsOpen);
         Assert.Equal("携带", Warehouse.Instance.UseButton.text);
         Send("Warehouse/Items/Scroll View/Grid/0", "OnClick");
         Send("Bag", "Use");
-        Assert.Equal(1001, Cell(0).Id);
+        Assert.Equal((1001, 2), (Cell(0).Id, Cell(0).Num));
         Assert.False(PlayerPrefs.HasKey("WarehouseItem1001"));
 
         Exit("WarehouseZone", "GameController/Player");

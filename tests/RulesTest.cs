@@ -114,11 +114,12 @@ public class RulesTest
         Assert.Equal(new[] { 1003, 102, 3002, 302, 5001, 501, 7003, 702 }, Enumerable.Range(0, 8).Select(i => Cell(i).Id));
 
         NewScene();
-        for (int i = 0; i < 19; i++) MyBag.instance.SetItem(1, 101, 1);
+        foreach (int id in GameController.Instance.Id.Where(id => id > 2000).Take(19)) MyBag.instance.SetItem(1, id, 1);
         Get<Item>("ItemPoints/Point0/0").id = 1001;
         Enter("ItemPoints/Point0/0", "GameController/Player");
         Assert.Equal(1001, Cell(19).Id);
         Assert.Equal("获得 格洛克,背包已满,无法获得弹夹", Get<UILabel>("SetUp/ItemText").text);
+        Get<Item>("ItemPoints/Point1/0").id = 1002;
         Enter("ItemPoints/Point1/0", "GameController/Player");
         Assert.Equal("无法拾起,背包已满", Get<UILabel>("SetUp/ItemText").text);
         Frames(1);
@@ -138,7 +139,7 @@ public class RulesTest
         Assert.Equal(2001, MyBag.instance.UseItems[0].GetComponent<UseItem>().id);
         Assert.Equal((0, 1001), (Cell(0).Id, Cell(1).Id));
 
-        for (int i = 1; i < 20; i++) MyBag.instance.SetItem(1, 101, 1);
+        foreach (int id in GameController.Instance.Id.Where(id => id > 2000).Take(19)) MyBag.instance.SetItem(1, id, 1);
         Assert.False(MyBag.instance.UseItems[1].GetComponent<UseItem>().SetItem(4001));
         Assert.Equal(1002, MyBag.instance.UseItems[1].GetComponent<UseItem>().id);
         Assert.Equal("无法使用,背包已满", Get<UILabel>("SetUp/ItemText").text);
