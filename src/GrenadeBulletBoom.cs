@@ -1,9 +1,10 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 public class GrenadeBulletBoom : MonoBehaviour
 {
-    private bool _boom;
-    private bool _isDamaged;
+    //已被炸到的僵尸,每只只受一次伤
+    private List<GameObject> _boom = new List<GameObject>();
     private void Update()
     {
         Destroy(gameObject,1);
@@ -11,16 +12,12 @@ public class GrenadeBulletBoom : MonoBehaviour
 
     private void OnTriggerStay(Collider collider)
     {
-        if (_boom) return;
+        if (_boom.Contains(collider.gameObject)) return;
         if (collider.gameObject.CompareTag("Enemy"))
         {
             collider.transform.GetComponent<Zombie>().Red();
-            if (!_isDamaged)
-            {
-                collider.gameObject.GetComponent<Zombie>().NowBlood -= Player.instance.Damaged;
-                _isDamaged = true;
-            }
-            _boom = true;
+            collider.gameObject.GetComponent<Zombie>().NowBlood -= Player.instance.Damaged;
+            _boom.Add(collider.gameObject);
         }
     }
 }

@@ -258,7 +258,7 @@ public class RulesTest
     }
 
     [Fact]
-    public void PelletsPassGunsAndEachOtherAndTheGrenadeBlastHurtsOnce()
+    public void PelletsPassGunsAndEachOtherAndTheGrenadeBlastHurtsEachZombieOnce()
     {
         NewScene();
         Equip(3001);
@@ -280,10 +280,11 @@ public class RulesTest
         Frames(1);
         Hit("Bullet5001(Clone)", "Bed");
         Assert.Contains("sound: boom 0.35", Output(() => Frames(62)));
-        Get<Zombie>("Zombie2").NowBlood = 150;
+        Get<Zombie>("Zombie1").NowBlood = Get<Zombie>("Zombie2").NowBlood = 150;
         Stay("Boom(Clone)", "Zombie2");
+        Stay("Boom(Clone)", "Zombie1");
         Stay("Boom(Clone)", "Zombie2");
-        Assert.Equal(50, Get<Zombie>("Zombie2").NowBlood);
+        Assert.Equal((50, 50), (Get<Zombie>("Zombie1").NowBlood, Get<Zombie>("Zombie2").NowBlood));
     }
 
     [Fact]
