@@ -40,11 +40,11 @@ public class PlayerKnifeAttack : MonoBehaviour
 			IsExistenceEnemy = true;
 		if (IsExistenceEnemy) {
 			if (KnifeRange.instance.Enemys.Count > 1) {
+				NearestEnemy = KnifeRange.instance.Enemys [0];
 				for (int i = 0; i < KnifeRange.instance.Enemys.Count - 1; i ++) {
-					if (KnifeRange.instance.Enemys [i] != null && KnifeRange.instance.Enemys [i + 1] != null)
-						if (Vector3.Distance (transform.position, KnifeRange.instance.Enemys [i].transform.position) > Vector3.Distance (transform.position, KnifeRange.instance.Enemys [i + 1].transform.position)) {
+					if (KnifeRange.instance.Enemys [i + 1] != null)
+						if (NearestEnemy == null || Vector3.Distance (transform.position, NearestEnemy.transform.position) > Vector3.Distance (transform.position, KnifeRange.instance.Enemys [i + 1].transform.position)) {
 							NearestEnemy = KnifeRange.instance.Enemys [i + 1];
-							break;
 						}
 				}
 			} else if (KnifeRange.instance.Enemys.Count == 1) {

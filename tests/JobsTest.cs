@@ -141,8 +141,8 @@ public class JobsTest
     public void TheKnifeTurnsToTheNearestZombieWithItsSoundsAndTrail()
     {
         NewScene();
-        Enter("GameController/Player/KnifeRange", "Zombie2");
         Enter("GameController/Player/KnifeRange", "Zombie1");
+        Enter("GameController/Player/KnifeRange", "Zombie2");
         Frames(1);
         Send("GameController/Player", "Attack");
         Animator animator = Player.instance.Animator;
