@@ -1,21 +1,21 @@
 using UnityEngine;
 
 public class CameraController : MonoBehaviour {
-    private Vector3 _offsect;
+    private Vector3 _offset;
     public Transform Player;
     private Quaternion _rot;
 
     private void Start()
     {
-        _offsect = Player.position - transform.position;
+        _offset = Player.position - transform.position;
         transform.LookAt(Player.transform);
         _rot = transform.rotation;
     }
 
     private void Update()
     {
-        Vector3 moveV = this.Player.position - _offsect;
-        transform.position = Vector3.Slerp(transform.position, moveV, UnityEngine.Time.deltaTime * 5);
+        Vector3 moveV = this.Player.position - _offset;
+        transform.position = Vector3.Slerp(transform.position, moveV, Time.deltaTime * 5);
         transform.rotation = _rot;
     }
 }
