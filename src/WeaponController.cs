@@ -47,8 +47,7 @@ public class WeaponController : MonoBehaviour
 	private void ReadInfo ()
 	{
 		//使用换行符
-		string a = Text.text;
-		string[] strs = a.Split ('\n');
+		string[] strs = Text.text.Split ('\n');
 		for (int i = 0; i < strs.Length; i++)
 		{
 			strs[i] = strs[i].Replace ("\r", string.Empty);
@@ -63,18 +62,18 @@ public class WeaponController : MonoBehaviour
 			string[] s = strs[i].Split (',');
 			Weapons weapons = new Weapons ();
 			//id的值为数组的第一个
-			int num = int.Parse (s[0]);
-			weapons.Id = int.Parse (s[0]);
-			if (num > 1000)
+			int id = int.Parse (s[0]);
+			weapons.Id = id;
+			if (id > 1000)
 			{
 				weapons.WeaponType = int.Parse(s[1]);
 				weapons.Name = s[2];
 				weapons.Iconame = s[2];
 			}
-            if(num > 100 && num < 1000)
+            if(id > 100 && id < 1000)
             {
                 weapons.Name = s[1];
-                if (num < 800)
+                if (id < 800)
                 {
                     weapons.Price = int.Parse(s[2]);
                     weapons.Ename = s[3];
@@ -85,7 +84,7 @@ public class WeaponController : MonoBehaviour
                 }
             }
 			//非拳头
-			if (num != 8001 && num > 1000)
+			if (id != 8001 && id > 1000)
 			{
 				weapons.Damage = float.Parse (s[3], CultureInfo.InvariantCulture);
 				weapons.Clip = int.Parse (s[4]);
@@ -98,7 +97,7 @@ public class WeaponController : MonoBehaviour
 				weapons.Bpos3 = float.Parse (s[10], CultureInfo.InvariantCulture);
 
 			}
-			if (num == 3001 || num == 3003)
+			if (id == 3001 || id == 3003)
 			{
 				//child的物体
 				weapons.Bpos4 = float.Parse (s[11], CultureInfo.InvariantCulture);
@@ -124,7 +123,7 @@ public class WeaponController : MonoBehaviour
                 weapons.Ename = s[28];
 
             }
-			else if (num == 6001)
+			else if (id == 6001)
 			{
 				//child的物体
 				weapons.Bpos4 = float.Parse (s[11], CultureInfo.InvariantCulture);
@@ -163,7 +162,7 @@ public class WeaponController : MonoBehaviour
                 weapons.Ename = s[40];
 			}
 			//拳头
-			else if (num == 8001)
+			else if (id == 8001)
 			{
 				//索引值
 				weapons.Index = int.Parse (s[3]);
@@ -177,7 +176,7 @@ public class WeaponController : MonoBehaviour
                 weapons.Ename = s[10];
 
             }
-            else if(num > 1000)
+            else if(id > 1000)
             {
                 weapons.Spos1 = float.Parse (s[11], CultureInfo.InvariantCulture);
                 weapons.Spos2 = float.Parse (s[12], CultureInfo.InvariantCulture);
@@ -195,7 +194,7 @@ public class WeaponController : MonoBehaviour
                 weapons.Ename = s[22];
             }
 
-            _weapon.Add (num, weapons);
+            _weapon.Add (id, weapons);
 		}
 	}
 
