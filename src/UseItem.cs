@@ -4,7 +4,7 @@ using UnityEngine;
 public class UseItem : MonoBehaviour
 {
     //静态实例
-    public static UseItem Instanse;
+    public static UseItem Instance;
     //物品ID
     public int id;
     //子物体的这个预设体的图片
@@ -74,12 +74,12 @@ public class UseItem : MonoBehaviour
             //物品栏有物品
             if (MyBag.instance.SetItem (1, this.id, 1))
             {
-                int t = this.id;
+                int oldId = this.id;
                 WeaponController.Weapons weapon = WeaponController.Instance.GetObjectInfoById (id);
                 UISprite.spriteName = weapon.Name;
                 this.id = id;
                 PlayerPrefs.SetInt ("UseItem" + UseItemIndex, id);
-                if (Player.instance.id == t)
+                if (Player.instance.id == oldId)
                     Use ();
                 UpdateBulletNum ();
                 return true;
@@ -88,7 +88,7 @@ public class UseItem : MonoBehaviour
             {
                 //这里如果背包满了，就提示此时背包已满需要清理背包
                 MyBag.instance.ItemTextStartTime = true;
-                ItemText.text = SetUpController.instance.Chinese ? "无法使用,背包已满" : "The backpacks and equipment are full, so you can't equip the weapon"; ;
+                ItemText.text = SetUpController.instance.Chinese ? "无法使用,背包已满" : "The backpacks and equipment are full, so you can't equip the weapon";
                 //如果没有空格就不执行
                 return false;
             }
@@ -137,7 +137,7 @@ public class UseItem : MonoBehaviour
                 {
 
                     MyBag.instance.ItemTextStartTime = true;
-                    ItemText.text = SetUpController.instance.Chinese ? "无法卸下,背包已满" : "Your backpack is full."; ;
+                    ItemText.text = SetUpController.instance.Chinese ? "无法卸下,背包已满" : "Your backpack is full.";
                 }
             }
         }
