@@ -89,7 +89,7 @@ public class Item : MonoBehaviour
 							}
 						}
 					}
-					else if (id == 3001 || id == 3003 || id == 3004 || id == 3005 | id == 3006)
+					else if (id == 3001 || id == 3003 || id == 3004 || id == 3005 || id == 3006)
 					{
 						if (!MyBag.instance.SetItem(1, 301, 1))
 						{
