@@ -110,10 +110,10 @@ public class Dead : MonoBehaviour
 
         if (!Home.Instance.IsOut)
         {
-            Ui[12].gameObject.SetActive(false);
-            Ui[13].gameObject.SetActive(false);
-            Ui[14].gameObject.SetActive(false);
-            Ui[15].gameObject.SetActive(false);
+            Ui[12].SetActive(false);
+            Ui[13].SetActive(false);
+            Ui[14].SetActive(false);
+            Ui[15].SetActive(false);
         }
     }
 }
