@@ -76,7 +76,7 @@ public class Warehouse : MonoBehaviour
             if (ItemGridsList[i].GetComponent<MyGrid> ().SetItem (really, 2, weapon.Id, weapon.Name, num))
             {
                 //不强制及时刷新会导致下一个物品覆盖上一个物品
-                MainGrid.GetComponent<UIGrid> ().enabled = false;
+                MainGrid.enabled = false;
                 MainGrid.enabled = true;
                 return true;
             }
