@@ -77,11 +77,11 @@ public class PlayerKnifeAttack : MonoBehaviour
 			}
 			if (Enemy != null && Vector3.Distance (Enemy.transform.position, transform.position) < 20f) {
 				if (Mathf.Abs (Player.instance.Posx) < 0.3f && Mathf.Abs (Player.instance.Posy) < 0.3f) {
-					Quaternion Each = transform.rotation;
+					Quaternion StartRotation = transform.rotation;
 					Vector3 EnemyPos = Enemy.transform.position;
 					EnemyPos = new Vector3 (EnemyPos.x, transform.position.y, EnemyPos.z);
 					transform.LookAt (EnemyPos);
-					transform.rotation = Quaternion.Slerp (Each, transform.rotation, Time.deltaTime * 100);
+					transform.rotation = Quaternion.Slerp (StartRotation, transform.rotation, Time.deltaTime * 100);
 				}
 				Animator.SetTrigger ("Knife");
 				Animator.SetInteger ("WeaponType", 8);
